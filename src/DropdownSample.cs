@@ -1,0 +1,16 @@
+using UnityEngine;
+using TMPro;
+
+public class DropdownSample : MonoBehaviour
+{
+    [SerializeField] private TextMeshProUGUI text = null;
+    [SerializeField] private TMP_Dropdown dropdownWithoutPlaceholder = null;
+    [SerializeField] private TMP_Dropdown dropdownWithPlaceholder = null;
+
+    public void OnButtonClick()
+    {
+        // A value of -1 on the placeholder dropdown counts as no selection. The other dropdown is
+        // not checked.
+        text.text = dropdownWithPlaceholder.value > -1 ? "Selected values:\n" + dropdownWithoutPlaceholder.value + " - " + dropdownWithPlaceholder.value : "Error: Please make a selection";
+    }
+}
