@@ -40,6 +40,7 @@ public class JobTests : LevelTest
         float held = RiseAndLand();
         Assert.True(held > tapped + 0.1f);
 
+        P.doubleJumpUnlocked = false;
         P.rb.position = new Vector2(34, 1.2f);
         Frames(10);
         Engine.Press(KeyCode.Space);
