@@ -73,7 +73,6 @@ namespace UnityEngine
     public class Collision2D
     {
         public GameObject gameObject;
-        public Collider2D collider;
     }
 
     public struct RaycastHit2D
@@ -241,8 +240,8 @@ namespace UnityEngine
             }
             else
             {
-                Engine.Send(_a.gameObject, "OnCollision" + _phase + "2D", new Collision2D { gameObject = _b.gameObject, collider = _b });
-                Engine.Send(_b.gameObject, "OnCollision" + _phase + "2D", new Collision2D { gameObject = _a.gameObject, collider = _a });
+                Engine.Send(_a.gameObject, "OnCollision" + _phase + "2D", new Collision2D { gameObject = _b.gameObject });
+                Engine.Send(_b.gameObject, "OnCollision" + _phase + "2D", new Collision2D { gameObject = _a.gameObject });
             }
         }
 

@@ -24,17 +24,16 @@ namespace UnityEngine
         public string name { get; set; }
 
         /// <summary>
-        /// Removes a GameObject with its children, or a component, at the end of the frame.
+        /// Removes a GameObject with its children at the end of the frame.
         /// </summary>
         public static void Destroy(Object _obj)
         {
-            Engine.toDestroy.Add(_obj);
+            Engine.toDestroy.Add((GameObject)_obj);
         }
 
         public static void DontDestroyOnLoad(Object _target)
         {
-            GameObject go = _target as GameObject ?? ((Component)_target).gameObject;
-            go.keptOnLoad = true;
+            ((GameObject)_target).keptOnLoad = true;
         }
     }
 
