@@ -224,11 +224,18 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// How far the two boxes overlap on each axis; negative where they are apart.
+        /// </summary>
+        static Vector2 Depth(Collider2D _a, Collider2D _b)
+        {
+            return new Vector2(Math.Min(_a.Max.x, _b.Max.x) - Math.Max(_a.Min.x, _b.Min.x), Math.Min(_a.Max.y, _b.Max.y) - Math.Max(_a.Min.y, _b.Min.y));
+        }
+
         static bool Overlap(Collider2D _a, Collider2D _b, float _margin, bool _strict)
         {
-            float x = Math.Min(_a.Max.x, _b.Max.x) - Math.Max(_a.Min.x, _b.Min.x) + _margin;
-            float y = Math.Min(_a.Max.y, _b.Max.y) - Math.Max(_a.Min.y, _b.Min.y) + _margin;
-            return _strict ? x > 0 && y > 0 : x >= 0 && y >= 0;
+            Vector2 depth = Depth(_a, _b) + new Vector2(_margin, _margin);
+            return _strict ? depth.x > 0 && depth.y > 0 : depth.x >= 0 && depth.y >= 0;
         }
 
         static void Tell(Collider2D _a, Collider2D _b, string _phase)
@@ -251,8 +258,9 @@ namespace UnityEngine
         /// </summary>
         static void PushOut(Rigidbody2D _rb, Collider2D _own, Collider2D _other)
         {
-            float x = Math.Min(_own.Max.x, _other.Max.x) - Math.Max(_own.Min.x, _other.Min.x);
-            float y = Math.Min(_own.Max.y, _other.Max.y) - Math.Max(_own.Min.y, _other.Min.y);
+            Vector2 depth = Depth(_own, _other);
+            float x = depth.x;
+            float y = depth.y;
             if (x <= 0 || y <= 0)
             {
                 return;
