@@ -12,6 +12,7 @@ public class MoveableObjects : MonoBehaviour
     Rigidbody2D RB;
     bool isColliding = false;
     [SerializeField] float maxVelociy;
+    Coroutine staminaCoroutine;
 
     void Start()
     {
@@ -22,13 +23,16 @@ public class MoveableObjects : MonoBehaviour
     {
         if (RB.velocity.magnitude > 0)
         {
-            // Starting this every moving frame piles up coroutines, each draining stamina every
-            // 0.025 s.
-            StartCoroutine(ManageStamina());
+            // One drain runs while the block moves, taking stamina every 0.025 s.
+            if (staminaCoroutine == null)
+            {
+                staminaCoroutine = StartCoroutine(ManageStamina());
+            }
         }
         else
         {
             StopAllCoroutines();
+            staminaCoroutine = null;
         }
 
         if (!Input.GetKey(KeyCode.E) || player.currentStamina <= 0)

@@ -152,9 +152,9 @@ public class Player : MonoBehaviour
         // effect next frame.
         stateMachine.currentState.Update();
 
-        // Shift on the ground means sneak; CheckForClimbInput runs later in the same frame, so
-        // while climbable the climb state wins.
-        if (Input.GetKey(KeyCode.LeftShift) && IsGroundDetected())
+        // Shift while walking on the ground means sneak; CheckForClimbInput runs later in the same
+        // frame, so while climbable the climb state wins.
+        if (canMove && stateMachine.currentState == moveState && Input.GetKey(KeyCode.LeftShift) && IsGroundDetected())
         {
             stateMachine.ChangeState(sneakState);
         }
@@ -204,7 +204,7 @@ public class Player : MonoBehaviour
 
     void CheckForClimbInput()
     {
-        if (canClimb && Input.GetKey(KeyCode.LeftShift))
+        if (canClimb && Input.GetKey(KeyCode.LeftShift) && stateMachine.currentState != climbState)
         {
             stateMachine.ChangeState(climbState);
         }

@@ -109,6 +109,7 @@ public class JobTests : LevelTest
         Assert.True(P.isClimbing);
         Assert.Equal(0, P.rb.gravityScale);
         Assert.True(P.transform.position.y > 3.5f);
+        Assert.False(P.canAfterClimbJump);
 
         Engine.Release(KeyCode.W);
         Engine.Hold(KeyCode.D);
@@ -136,6 +137,13 @@ public class JobTests : LevelTest
         Frames(3);
         Assert.False(P.isSneaking);
         Assert.Equal(P.moveSpeed, P.rb.velocity.x);
+
+        Engine.Release(KeyCode.D);
+        Engine.Hold(KeyCode.LeftShift);
+        Frames(2);
+        Engine.Press(KeyCode.LeftControl);
+        Frames(2);
+        Assert.Same(P.dashState, State);
     }
 
     [Fact]
@@ -371,7 +379,7 @@ public class JobTests : LevelTest
         Engine.Hold(KeyCode.E);
         Frames(40);
         Assert.True(block.position.x > 46.5f);
-        Assert.True(P.currentStamina < 80);
+        Assert.InRange(P.currentStamina, 79.98f, 79.999f);
 
         Engine.Release(KeyCode.E);
         Frames(1);
