@@ -2,8 +2,8 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Hazard ground: each touch costs 25 health and sends the player to the last checkpoint, or to
-/// respawnPoint once health reaches zero.
+/// Hazard ground: each touch costs voidHealthTaker health and sends the player to the last
+/// checkpoint, or to respawnPoint once health reaches zero.
 /// </summary>
 public class KillingGround : MonoBehaviour
 {
@@ -14,7 +14,7 @@ public class KillingGround : MonoBehaviour
     {
         if (collision.gameObject.CompareTag("Player"))
         {
-            player.playerHealth.HealthUpdate(25, 0);
+            player.playerHealth.HealthUpdate(player.voidHealthTaker, 0);
 
             if (player.currentHealth > 0)
             {
