@@ -13,8 +13,8 @@ public class SceneManagerScript : MonoBehaviour
     void Start()
     {
         // This needs an object tagged Player with a Rigidbody2D present at Start.
-        GameObject gameObject = GameObject.FindGameObjectWithTag("Player");
-        rb = gameObject.GetComponent<Rigidbody2D>();
+        GameObject player = GameObject.FindGameObjectWithTag("Player");
+        rb = player.GetComponent<Rigidbody2D>();
     }
 
    
