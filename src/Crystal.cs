@@ -52,7 +52,7 @@ public class Crystal : MonoBehaviour
     {
         isCrystalCollected = true;
         // The animator is disabled first so it does not overwrite the sprite set next.
-        anim.enabled = (false);
+        anim.enabled = false;
         SR.sprite = crystalBlacked;
     }
 }
