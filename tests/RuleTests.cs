@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// The branches the jobs rest on that their own tests do not take.
+/// The branches the gameplay rests on that GameplayTests do not take.
 /// </summary>
 public class RuleTests : LevelTest
 {

@@ -7,9 +7,9 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test a job of ../shared/jobs.md, in its order, driven by keys and frames.
+/// One test for each thing the game does, driven by keys and frames.
 /// </summary>
-public class JobTests : LevelTest
+public class GameplayTests : LevelTest
 {
     [Fact]
     public void WalkMovesAndTurnsThenStops()
